@@ -1,6 +1,5 @@
 using App.Text;
 using Cal2NetCfg;
-using Syslib;
 
 namespace App.Tiers
 {

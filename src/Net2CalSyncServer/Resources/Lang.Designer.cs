@@ -84,7 +84,7 @@ namespace Net2CalSyncServer.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Failed to read Worksheet : &apos;{0}&apos;.
+        ///   Looks up a localized string similar to Failed to read Worksheet &apos;{0}&apos; : {1}.
         /// </summary>
         internal static string errorReadingExcel {
             get {
@@ -120,7 +120,7 @@ namespace Net2CalSyncServer.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Failed to set the Access Level to &apos;{0}&apos; for user with ID = {1}.
+        ///   Looks up a localized string similar to Failed to set the Access Level : {0}.
         /// </summary>
         internal static string failedToSetAccessLevel {
             get {
@@ -147,7 +147,7 @@ namespace Net2CalSyncServer.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Illegal date time value : &apos;{0}&apos; in column {1} row {2}.
+        ///   Looks up a localized string similar to Illegal date time value : &apos;{0}&apos; in row {1}.
         /// </summary>
         internal static string illegalDateTimeValue {
             get {
@@ -174,7 +174,7 @@ namespace Net2CalSyncServer.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Illegal or Missing values in column &apos;{0}&apos; in row {1}.
+        ///   Looks up a localized string similar to Illegal or Missing values in row {0}.
         /// </summary>
         internal static string illegalOrMissingValues {
             get {
@@ -183,7 +183,7 @@ namespace Net2CalSyncServer.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Invalid or undefined column seperator, cannot parse format : &apos;{0}&apos;.
+        ///   Looks up a localized string similar to Invalid or undefined column seperator, cannot parse format.
         /// </summary>
         internal static string invalidOrUndefinedColSep {
             get {
@@ -192,7 +192,7 @@ namespace Net2CalSyncServer.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Invalid time period in row {0} : {1}.
+        ///   Looks up a localized string similar to Invalid time period in row {0}.
         /// </summary>
         internal static string invalidTimePeriod {
             get {
@@ -237,7 +237,7 @@ namespace Net2CalSyncServer.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Row {0} in column &apos;{1}&apos; overlaps another row.
+        ///   Looks up a localized string similar to Row {0} overlaps row {1}.
         /// </summary>
         internal static string timeOverlap {
             get {
@@ -264,7 +264,7 @@ namespace Net2CalSyncServer.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Wrong column count in row {0}.
+        ///   Looks up a localized string similar to Wrong column count {0} (expected {1}) in row {2}.
         /// </summary>
         internal static string wrongColumnCount {
             get {

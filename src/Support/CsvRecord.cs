@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace B
+{
+    /// <summary>
+    /// The cells of one CSV line.
+    /// </summary>
+    public class CsvRecord : List<string>
+    {
+    }
+}
