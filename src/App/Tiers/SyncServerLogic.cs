@@ -73,6 +73,7 @@ namespace App.Tiers
         {
             logger.Debug(StringPool.GetString43());
 
+            m_running = false;
             try {
                 if (m_scheduler != null) { m_scheduler.A(); }
             }
