@@ -17,9 +17,9 @@ namespace Net2CalSyncServer.Tests
 
         private static string Stored(string data, int userId) { return TestEnvironment.User(data, userId)["Field10_50"] as string; }
 
-        private static SyncServerLogic Start(string schedule)
+        internal static SyncServerLogic Start(string schedulePath)
         {
-            TestEnvironment.Configure(CsvImportTests.WriteFile(".csv", schedule));
+            TestEnvironment.Configure(schedulePath);
             SyncServerLogic logic = new SyncServerLogic();
             logic.Start();
             return logic;
@@ -35,7 +35,7 @@ namespace Net2CalSyncServer.Tests
             set.Tables["UsersEx"].Select("UserID = 2")[0]["Field10_50"] = "retired level";
             set.WriteXml(data, XmlWriteMode.WriteSchema);
 
-            SyncServerLogic logic = Start(Header + AnnaAllAreas);
+            SyncServerLogic logic = Start(CsvImportTests.WriteFile(".csv", Header + AnnaAllAreas));
             try
             {
                 Assert.True(TestEnvironment.WaitFor(() => Level(data, 1) == "All Areas" && Stored(data, 1) == "staff"));
@@ -54,7 +54,7 @@ namespace Net2CalSyncServer.Tests
             string data = TestEnvironment.CopySampleData();
             string before = File.ReadAllText(data);
 
-            SyncServerLogic logic = Start(Header + "anna;berg;no such level;2000-1-1 0:00;2099-12-31 0:00\nzed;nobody;staff;2000-1-1 0:00;2099-12-31 0:00\n");
+            SyncServerLogic logic = Start(CsvImportTests.WriteFile(".csv", Header + "anna;berg;no such level;2000-1-1 0:00;2099-12-31 0:00\nzed;nobody;staff;2000-1-1 0:00;2099-12-31 0:00\n"));
             Thread.Sleep(3500);
             logic.Stop();
 
@@ -74,7 +74,7 @@ namespace Net2CalSyncServer.Tests
 
             TestEnvironment.CopySampleData();
             Environment.SetEnvironmentVariable("NET2_DATA", Path.Combine(Path.GetTempPath(), "missing.xml"));
-            Assert.ThrowsAny<Exception>(() => Start(Header + AnnaAllAreas));
+            Assert.ThrowsAny<Exception>(() => Start(CsvImportTests.WriteFile(".csv", Header + AnnaAllAreas)));
             Assert.Single(TestEnvironment.Notifications);
         }
 
@@ -85,7 +85,7 @@ namespace Net2CalSyncServer.Tests
             SyncServerLogic logic = null;
             // The unknown person's notification comes in the middle of the first pass.
             TestEnvironment.OnNotification = message => logic.Stop();
-            logic = Start(Header + "zed;nobody;staff;2000-1-1 0:00;2099-12-31 0:00\n" + AnnaAllAreas);
+            logic = Start(CsvImportTests.WriteFile(".csv", Header + "zed;nobody;staff;2000-1-1 0:00;2099-12-31 0:00\n" + AnnaAllAreas));
             Assert.True(TestEnvironment.WaitFor(() => Level(data, 1) == "All Areas"));
 
             File.AppendAllText(new ImportSettings().GetImportFilePath(), "ben;cole;visitors;2000-1-1 0:00;2099-12-31 0:00\n");
