@@ -53,7 +53,8 @@ namespace Net2CalSyncServer.Tests
         }
 
         /// <summary>
-        /// Points NET2_DATA at a fresh copy of the sample data and returns its path.
+        /// Points NET2_DATA at a fresh copy of the sample data and returns its path; the
+        /// notifications sent so far and their callback are cleared with it.
         /// </summary>
         public static string CopySampleData()
         {
