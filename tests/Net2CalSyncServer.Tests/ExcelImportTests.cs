@@ -103,6 +103,21 @@ namespace Net2CalSyncServer.Tests
         }
 
         [Fact]
+        public void LaterSheetWithFewerColumnsGivesEmptyCells()
+        {
+            string path = WriteWorkbook(
+                new[]
+                {
+                    new object[] { "accesslevel", "start", "end", "firstname", "surname" },
+                    new object[] { "Staff", "2026-1-1 0:00", "2027-1-1 0:00", "Anna", "Berg" },
+                },
+                new[] { new object[] { "Visitors", "2026-1-1 0:00", "2027-1-1 0:00", "Dan" } });
+            ExcelImportReader reader = new ExcelImportReader(path);
+            reader.Load(new DateTime(2026, 6, 15, 12, 0, 0));
+            Assert.Equal(new[] { "staff/anna/berg", "visitors/dan/" }, reader.GetValidRecords().Select(r => r.GetAccessLevel() + "/" + r.GetIdentifier()));
+        }
+
+        [Fact]
         public void WorkbookWithoutAMandatoryColumnFailsNamingTheFile()
         {
             string path = WriteWorkbook(new[] { new object[] { "firstname", "accesslevel", "start" } });

@@ -91,7 +91,8 @@ namespace App.Tiers
             var cells = new List<string>();
             for (int i = 0; i < columnCount; i++)
             {
-                object value = reader.GetValue(i);
+                // A later sheet may have fewer columns than the header; its missing cells are null.
+                object value = (i < reader.FieldCount) ? reader.GetValue(i) : null;
                 if (value == null)
                 {
                     // In the header row a null cell marks the end of the columns and shrinks
