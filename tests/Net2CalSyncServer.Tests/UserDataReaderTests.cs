@@ -22,6 +22,7 @@ namespace Net2CalSyncServer.Tests
             var users = reader.ReadUsers(new[] { "firstname", "surname" }, "Field10_50");
             Assert.Equal(new[] { "anna/berg", "ben/cole", "carla/diaz", "dan/evans" }, users.Keys);
             Assert.Equal("staff", users["anna/berg"].GetUserName());
+            Assert.Equal(users.Keys, reader.ReadUsers(new[] { "FirstName", "Surname" }, "Field10_50").Keys);
 
             Assert.Contains("sales", Assert.Throws<SyncDataException>(() => reader.ReadUsers(new[] { "departmentname" }, "Field10_50")).Message);
             Assert.Contains("Field99_50", Assert.Throws<SyncDataException>(() => reader.ReadUsers(new[] { "surname" }, "Field99_50")).Message);

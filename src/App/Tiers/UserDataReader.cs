@@ -75,7 +75,7 @@ namespace App.Tiers
                 string[] values = new string[columns.Length];
                 for (int i = 0; i < columns.Length; i++)
                 {
-                    string name = columns[i];
+                    string name = columns[i].ToLower();
                     // A selection column absent from the result leaves a null slot, which
                     // string.Join renders as empty, so the key still has one part per column.
                     if (columnIndex.ContainsKey(name))
