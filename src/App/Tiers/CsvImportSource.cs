@@ -27,7 +27,7 @@ namespace App.Tiers
         /// Comment lines are skipped up to 50 times and then reading stops; blank rows are ignored;
         /// the first non-blank row is the header.
         /// </summary>
-        public override void Read2()
+        public override void Read()
         {
             CsvReader reader = null;
 

@@ -11,12 +11,12 @@ namespace App.Tiers
     public static class DateParser
     {
         /// <summary>
-        /// The parameter is the date format code, not a row number. Tries the format with each of
-        /// two suffixes before the bare format, and the first exact match wins.
+        /// Tries the format with each of two suffixes before the bare format, and the first exact
+        /// match wins.
         /// </summary>
-        public static DateTime ParseDate(string csvDate, int startRow)
+        public static DateTime ParseDate(string csvDate, int formatCode)
         {
-            string inputFormat = GetInputFormatString(startRow);
+            string inputFormat = GetInputFormatString(formatCode);
 
             csvDate = csvDate.Trim();
             if (inputFormat != null)
@@ -47,11 +47,11 @@ namespace App.Tiers
             }
         }
 
-        private static string GetInputFormatString(int startRow)
+        private static string GetInputFormatString(int formatCode)
         {
             Tier dateFormat;
             // If TryParse fails the enum keeps its default value and falls through to the switch.
-            Enum.TryParse(startRow.ToString(), out dateFormat);
+            Enum.TryParse(formatCode.ToString(), out dateFormat);
             switch (dateFormat)
             {
                 case Tier.Tier1:

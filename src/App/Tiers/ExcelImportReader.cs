@@ -23,7 +23,7 @@ namespace App.Tiers
         {
         }
 
-        public override void Read2()
+        public override void Read()
         {
             // Reset so a repeated Load reads the header again.
             headerPending = true;

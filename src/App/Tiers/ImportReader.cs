@@ -10,7 +10,7 @@ using System.Linq;
 namespace App.Tiers
 {
     /// <summary>
-    /// Base for readers of an access-level spreadsheet: subclasses implement Read2 and feed the
+    /// Base for readers of an access-level spreadsheet: subclasses implement Read and feed the
     /// header row to ValidateHeaders and each data row to ParseRow, which fill ColumnHeaders and
     /// Records.
     /// </summary>
@@ -228,7 +228,7 @@ namespace App.Tiers
                 this.ReferenceTime = DateTime.Now;
             else
                 this.ReferenceTime = (DateTime)now;
-            this.Read2();
+            this.Read();
         }
 
         public static string ResolvePath(string filePath)
@@ -253,7 +253,7 @@ namespace App.Tiers
         // Abstract methods
         // ------------------------------------------------------------
 
-        public abstract void Read2();
+        public abstract void Read();
 
         protected void ValidateHeaders(List<string> headers)
         {
