@@ -80,8 +80,6 @@ namespace App.Tiers
             {
                 if (reader != null) { reader.Close(); }
             }
-
-            return;
         }
 
         /// <summary>

@@ -65,8 +65,6 @@ namespace App.Tiers
 
             m_running = true;
             ScheduleNext();
-
-            return;
         }
 
         protected override void CustomStop()
@@ -78,8 +76,6 @@ namespace App.Tiers
                 if (m_scheduler != null) { m_scheduler.A(); }
             }
             catch (Exception ex) { logger.Error(StringPool.GetString44() + ex.Message); }
-
-            return;
         }
 
         /// <summary>
@@ -109,7 +105,7 @@ namespace App.Tiers
                     }
                 }
 
-                m_reader.Load(new DateTime?());
+                m_reader.Load();
                 ImportRecord[] records = m_reader.GetValidRecords();
 
                 Dictionary<string, UserEntry> users = m_userReader.ReadUsers(m_reader.GetSelectedColumns(), m_settings.GetAlUserField());

@@ -144,8 +144,6 @@ namespace App.Tiers
             if (!service.a(userId, accessLevelId, user.DepartmentId, user.AntiPassbackUser, user.AlarmUser,
                 user.FirstName, user.MiddleName, user.Surname, user.Telephone, user.Extension, user.PIN, activation, user.Active, user.Fax, user.ExpiryDate, fields))
             { throw new SyncDataException(string.Format(Resources.Lang.failedToSetAccessLevel, service.m())); }
-
-            return;
         }
 
         public string LookupAccessLevelName(string name)
