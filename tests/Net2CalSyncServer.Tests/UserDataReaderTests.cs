@@ -21,7 +21,7 @@ namespace Net2CalSyncServer.Tests
             UserDataReader reader = Connect();
             var users = reader.ReadUsers(new[] { "firstname", "surname" }, "Field10_50");
             Assert.Equal(new[] { "anna/berg", "ben/cole", "carla/diaz", "dan/evans" }, users.Keys);
-            Assert.Equal("staff", users["anna/berg"].GetUserName());
+            Assert.Equal("staff", users["anna/berg"].GetAccessLevel());
             Assert.Equal(users.Keys, reader.ReadUsers(new[] { "FirstName", "Surname" }, "Field10_50").Keys);
 
             Assert.Contains("sales", Assert.Throws<SyncDataException>(() => reader.ReadUsers(new[] { "departmentname" }, "Field10_50")).Message);

@@ -149,7 +149,7 @@ namespace App.Tiers
                     }
 
                     UserEntry user = users[record.GetIdentifier()];
-                    if (!user.GetUserName().Equals(record.GetAccessLevel()))
+                    if (!user.GetAccessLevel().Equals(record.GetAccessLevel()))
                     {
                         try
                         {
@@ -167,12 +167,12 @@ namespace App.Tiers
 
                             // The user field stores the level to restore later; an already stored
                             // value is kept, otherwise the current level name is stored.
-                            string fieldValue = (string.IsNullOrEmpty(user.GetSelectionValue())) ? user.GetUserName() : user.GetSelectionValue();
+                            string fieldValue = (string.IsNullOrEmpty(user.GetOriginalAccessLevel())) ? user.GetAccessLevel() : user.GetOriginalAccessLevel();
 
                             m_userReader.UpdateUserAccessLevel(user.GetUserId(), newLevelId, m_settings.GetAlUserField(), fieldValue);
-                            if (accessLevels.ContainsKey(user.GetUserName())) { oldLevelId = accessLevels[user.GetUserName()]; }
+                            if (accessLevels.ContainsKey(user.GetAccessLevel())) { oldLevelId = accessLevels[user.GetAccessLevel()]; }
 
-                            string change = string.Format(StringPool.GetString56(), record.FormatAttributes(), user.GetUserName(), oldLevelId, record.GetAccessLevel(), newLevelId, fieldValue);
+                            string change = string.Format(StringPool.GetString56(), record.FormatAttributes(), user.GetAccessLevel(), oldLevelId, record.GetAccessLevel(), newLevelId, fieldValue);
 
                             lock (m_changes) { m_changes.Add(change); }
 
@@ -197,13 +197,13 @@ namespace App.Tiers
                 {
                     UserEntry entry = users[key];
 
-                    if (String.IsNullOrEmpty(entry.GetSelectionValue()) || seen.Contains(key)) { continue; }
+                    if (String.IsNullOrEmpty(entry.GetOriginalAccessLevel()) || seen.Contains(key)) { continue; }
 
                     try {
                         bool reset = false;
 
                         string change;
-                        string levelName = (entry.GetSelectionValue() != null) ? entry.GetSelectionValue().ToLower() : null;
+                        string levelName = (entry.GetOriginalAccessLevel() != null) ? entry.GetOriginalAccessLevel().ToLower() : null;
                         // If the stored level no longer exists, the level is left as is and only
                         // the field is cleared, logged as a warning.
                         if (accessLevels.ContainsKey(levelName))
@@ -212,15 +212,15 @@ namespace App.Tiers
                             m_userReader.UpdateUserAccessLevel(entry.GetUserId(), levelId, m_settings.GetAlUserField(), StringPool.GetString11());
 
                             int previousLevelId = -1;
-                            if (accessLevels.ContainsKey(entry.GetUserName())) { previousLevelId = accessLevels[entry.GetUserName()]; }
+                            if (accessLevels.ContainsKey(entry.GetAccessLevel())) { previousLevelId = accessLevels[entry.GetAccessLevel()]; }
 
-                            change = string.Format(StringPool.GetString59(), key, entry.GetUserName(), previousLevelId, levelName, levelId);
+                            change = string.Format(StringPool.GetString59(), key, entry.GetAccessLevel(), previousLevelId, levelName, levelId);
                         }
                         else
                         {
                             m_userReader.UpdateUserAccessLevel(entry.GetUserId(), -1, m_settings.GetAlUserField(), StringPool.GetString11());
                             reset = true;
-                            change = string.Format(StringPool.GetString60(), entry.GetSelectionValue(), key);
+                            change = string.Format(StringPool.GetString60(), entry.GetOriginalAccessLevel(), key);
                         }
 
                         lock (m_changes) { m_changes.Add(change); }
@@ -231,7 +231,7 @@ namespace App.Tiers
                     catch(SyncDataException ex) {
                         if (!m_suppressions.A(key, StringPool.GetString57()))
                         {
-                            string error = string.Format(StringPool.GetString61(), key, entry.GetSelectionValue(), ex.Message);
+                            string error = string.Format(StringPool.GetString61(), key, entry.GetOriginalAccessLevel(), ex.Message);
 
                             logger.Error(error);
                             Notifier.A(error);

@@ -90,7 +90,7 @@ namespace App.Tiers
                 // whole read fails.
                 if (users.Keys.Contains(user.GetUserKey())) { throw new SyncDataException(string.Format(Resources.Lang.userSelectionNotUnique, user.GetUserKey())); }
 
-                user.SetSelectionValue(DataRowReader.a(row, fieldIndex));
+                user.SetOriginalAccessLevel(DataRowReader.a(row, fieldIndex));
 
                 users.Add(user.GetUserKey(), user);
             }

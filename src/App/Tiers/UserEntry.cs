@@ -10,35 +10,36 @@ namespace App.Tiers
     public class UserEntry
     {
         public int GetUserId() { return userId; }
-        public string GetUserName() { return userName; }
+        public string GetAccessLevel() { return accessLevel; }
 
         /// <summary>
         /// The key is the lower-cased selection column values joined by a separator, used to match
         /// schedule rows to users.
         /// </summary>
         public string GetUserKey() { return userKey; } public void SetUserKey(string value) { userKey = value; }
-        public string GetSelectionValue() { return selectionValue; } public void SetSelectionValue(string value) { selectionValue = value; }
+        public string GetOriginalAccessLevel() { return originalAccessLevel; } public void SetOriginalAccessLevel(string value) { originalAccessLevel = value; }
 
-        public UserEntry(int id, string name) { userId = id; userName = name; }
+        public UserEntry(int id, string accessLevel) { userId = id; this.accessLevel = accessLevel; }
 
         /// <summary>
-        /// Diagnostic line with the key, ID, name and selection value, used in log output.
+        /// Diagnostic line with the key, ID, access level and original access level, used in log
+        /// output.
         /// </summary>
         public override string ToString()
         {
             List<string> ss = new List<string>();
             ss.Add(StringPool.GetString3() + GetUserKey());
             ss.Add(StringPool.GetString4() + GetUserId());
-            ss.Add(StringPool.GetString5() + GetUserName());
+            ss.Add(StringPool.GetString5() + GetAccessLevel());
 
-            ss.Add(StringPool.GetString6() + GetSelectionValue());
+            ss.Add(StringPool.GetString6() + GetOriginalAccessLevel());
 
             return string.Join(StringPool.GetString7(),ss.ToArray());
         }
 
         private int userId;
-        private string userName;
+        private string accessLevel;
         private string userKey;
-        private string selectionValue;
+        private string originalAccessLevel;
     }
 }
