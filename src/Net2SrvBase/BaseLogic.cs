@@ -11,13 +11,13 @@ namespace Net2SrvBase
     {
         protected TSettings m_settings;
         protected UserDataService m_net2XS;
-        protected bm m_scheduler;
+        protected Scheduler m_scheduler;
 
         public void Start()
         {
             m_settings = new TSettings();
             m_net2XS = new UserDataService();
-            m_scheduler = new bm();
+            m_scheduler = new Scheduler();
             CustomStart();
         }
 

@@ -9,6 +9,6 @@ namespace Net2SrvBase
     {
         private static readonly ILog m_logger = LogManager.GetLogger(typeof(Notifier));
 
-        public static void A(string message) { m_logger.Error(message); }
+        public static void Send(string message) { m_logger.Error(message); }
     }
 }

@@ -34,7 +34,7 @@ namespace App.Tiers
             logger.Debug(StringPool.GetString31());
 
             // Invalid settings stop the service start after sending a notification.
-            if (!m_settings.R()) { Notifier.A(StringPool.GetString32()); throw new Exception(StringPool.GetString33()); }
+            if (!m_settings.R()) { Notifier.Send(StringPool.GetString32()); throw new Exception(StringPool.GetString33()); }
 
             m_suppressions = new SuppressionList();
             m_changes = new List<string>();
@@ -44,7 +44,7 @@ namespace App.Tiers
 
             if (!m_net2XS.F())
             {
-                Notifier.A(StringPool.GetString34());
+                Notifier.Send(StringPool.GetString34());
                 throw new Exception(StringPool.GetString35());
             }
 
@@ -73,7 +73,7 @@ namespace App.Tiers
 
             m_running = false;
             try {
-                if (m_scheduler != null) { m_scheduler.A(); }
+                if (m_scheduler != null) { m_scheduler.CancelAll(); }
             }
             catch (Exception ex) { logger.Error(StringPool.GetString44() + ex.Message); }
         }
@@ -132,7 +132,7 @@ namespace App.Tiers
                             message.Append(StringPool.GetString50()).Append(record.FormatAttributes()).Append(StringPool.GetString51());
 
                             logger.Error(message.ToString());
-                            Notifier.A(message.ToString());
+                            Notifier.Send(message.ToString());
                         }
                         continue;
                     }
@@ -143,7 +143,7 @@ namespace App.Tiers
                         {
                             string unknownUser = string.Format(StringPool.GetString53(), record.FormatAttributes());
                             logger.Error(unknownUser);
-                            Notifier.A(unknownUser);
+                            Notifier.Send(unknownUser);
                         }
                         continue;
                     }
@@ -185,7 +185,7 @@ namespace App.Tiers
                                 string error = string.Format(StringPool.GetString58(), record.FormatAttributes(), record.GetAccessLevel(), ex.Message);
 
                                 logger.Error(error);
-                                Notifier.A(error);
+                                Notifier.Send(error);
                             }
                         }
                     }
@@ -234,14 +234,14 @@ namespace App.Tiers
                             string error = string.Format(StringPool.GetString61(), key, entry.GetOriginalAccessLevel(), ex.Message);
 
                             logger.Error(error);
-                            Notifier.A(error);
+                            Notifier.Send(error);
                         }
                     }
                 }
             }
             catch (Exception ex) {
                 logger.Error(ex.Message);
-                if (!m_suppressions.A(StringPool.GetString62(), StringPool.GetString63())) { Notifier.A(ex.Message); }
+                if (!m_suppressions.A(StringPool.GetString62(), StringPool.GetString63())) { Notifier.Send(ex.Message); }
             }
             finally
             {
@@ -264,7 +264,7 @@ namespace App.Tiers
         private void ScheduleNext()
         {
             if (m_running)
-                m_scheduler.a(m_intervalMs, new bm.SchedulerCallback(RunSync), null);
+                m_scheduler.Schedule(m_intervalMs, new Scheduler.SchedulerCallback(RunSync), null);
         }
 
         private bool IsCsvFile() { return m_settings.GetImportFilePath().ToLower().EndsWith(StringPool.GetString30()); }

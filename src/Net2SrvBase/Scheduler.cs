@@ -4,9 +4,9 @@ using System.Threading;
 namespace Net2SrvBase
 {
     /// <summary>
-    /// Scheduler: runs each callback once after its delay on a timer thread.
+    /// Runs each callback once after its delay on a timer thread.
     /// </summary>
-    public class bm
+    public class Scheduler
     {
         public delegate void SchedulerCallback(object state);
 
@@ -15,7 +15,7 @@ namespace Net2SrvBase
         /// <summary>
         /// Runs the callback once after delayMs milliseconds.
         /// </summary>
-        public void a(int delayMs, SchedulerCallback callback, object state)
+        public void Schedule(int delayMs, SchedulerCallback callback, object state)
         {
             Timer timer = null;
             timer = new Timer(s =>
@@ -32,7 +32,7 @@ namespace Net2SrvBase
         /// <summary>
         /// Cancels every pending run.
         /// </summary>
-        public void A()
+        public void CancelAll()
         {
             lock (m_timers)
             {
