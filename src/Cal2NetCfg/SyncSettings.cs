@@ -35,7 +35,7 @@ namespace Cal2NetCfg
         /// <summary>
         /// True once the settings have been saved.
         /// </summary>
-        public bool R()
+        public bool IsConfigured()
         {
             using (RegistryKey key = Registry.LocalMachine.OpenSubKey(KeyPath)) { return key != null; }
         }

@@ -13,7 +13,7 @@ namespace Net2CalSyncServer.Tests
         {
             TestEnvironment.ClearSettings();
             ImportSettings settings = new ImportSettings();
-            Assert.False(settings.R());
+            Assert.False(settings.IsConfigured());
             Assert.Equal("csv_sample.csv", settings.GetImportFilePath());
             Assert.Equal(";", settings.GetColumnSeparator());
             Assert.Equal(60, settings.GetImportInterval());
@@ -27,7 +27,7 @@ namespace Net2CalSyncServer.Tests
             settings.SetDateFormatCode(7);
 
             ImportSettings saved = new ImportSettings();
-            Assert.True(saved.R());
+            Assert.True(saved.IsConfigured());
             Assert.Equal("/data/plan.csv", saved.GetImportFilePath());
             Assert.Equal(",", saved.GetColumnSeparator());
             Assert.Equal(15, saved.GetImportInterval());

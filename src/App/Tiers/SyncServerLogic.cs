@@ -34,7 +34,7 @@ namespace App.Tiers
             logger.Debug(StringPool.GetString31());
 
             // Invalid settings stop the service start after sending a notification.
-            if (!m_settings.R()) { Notifier.Send(StringPool.GetString32()); throw new Exception(StringPool.GetString33()); }
+            if (!m_settings.IsConfigured()) { Notifier.Send(StringPool.GetString32()); throw new Exception(StringPool.GetString33()); }
 
             m_suppressions = new SuppressionList();
             m_changes = new List<string>();
