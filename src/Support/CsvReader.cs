@@ -2,7 +2,7 @@ using System.IO;
 using System.Text;
 using App.Text;
 
-namespace B
+namespace Support
 {
     /// <summary>
     /// Reads a CSV file line by line into records: cells are split at the separator, and a cell in
@@ -15,12 +15,12 @@ namespace B
 
         public CsvReader(string path) : base(path) { }
 
-        public void A(char value) { separator = value; }
+        public void SetSeparator(char value) { separator = value; }
 
         /// <summary>
         /// Reads the next line into the record.
         /// </summary>
-        public void A(CsvRecord record)
+        public void ReadRecord(CsvRecord record)
         {
             string line = ReadLine() ?? string.Empty;
             isComment = line.Trim().StartsWith(StringPool.GetString108());
@@ -44,6 +44,6 @@ namespace B
         /// <summary>
         /// True when the line just read is a comment line.
         /// </summary>
-        public bool A() { return isComment; }
+        public bool IsComment() { return isComment; }
     }
 }

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace B
+namespace Support
 {
     /// <summary>
     /// The cells of one CSV line.

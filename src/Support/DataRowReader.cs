@@ -1,7 +1,7 @@
 using System;
 using System.Data;
 
-namespace A
+namespace Support
 {
     /// <summary>
     /// Reads typed cell values from query results, with defaults for missing values.
@@ -11,18 +11,18 @@ namespace A
         /// <summary>
         /// True when the set holds a first table, with rows unless acceptEmpty.
         /// </summary>
-        public static bool A(DataSet data, bool acceptEmpty)
+        public static bool HasTable(DataSet data, bool acceptEmpty)
         {
             return data != null && data.Tables.Count > 0 && (acceptEmpty || data.Tables[0].Rows.Count > 0);
         }
 
-        public static int A(DataRow row, int index, int defaultValue)
+        public static int GetValue(DataRow row, int index, int defaultValue)
         {
             try { return IsMissing(row[index]) ? defaultValue : Convert.ToInt32(row[index]); }
             catch (Exception) { return defaultValue; }
         }
 
-        public static string A(DataRow row, int index, string defaultValue)
+        public static string GetValue(DataRow row, int index, string defaultValue)
         {
             try { return IsMissing(row[index]) ? defaultValue : Convert.ToString(row[index]); }
             catch (Exception) { return defaultValue; }
@@ -31,7 +31,7 @@ namespace A
         /// <summary>
         /// The cell as string, null for DBNull.
         /// </summary>
-        public static string a(DataRow row, int index)
+        public static string GetStringOrNull(DataRow row, int index)
         {
             return IsMissing(row[index]) ? null : row[index].ToString();
         }

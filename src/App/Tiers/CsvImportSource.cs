@@ -4,7 +4,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Net2CalSyncServer.Resources; // For Lang
 using App.Text;
-using B;
+using Support;
 using log4net;
 
 namespace App.Tiers
@@ -38,7 +38,7 @@ namespace App.Tiers
 
                 reader = new CsvReader(FilePath);
 
-                reader.A(ColumnSeparator);
+                reader.SetSeparator(ColumnSeparator);
 
                 int skipLimit = 50;
 
@@ -47,9 +47,9 @@ namespace App.Tiers
                 while (!reader.EndOfStream)
                 {
                     record.Clear();
-                    reader.A(record);
+                    reader.ReadRecord(record);
 
-                    if (reader.A())
+                    if (reader.IsComment())
                     {
                         if (skipLimit <= 0) { break; }
                         skipLimit--;

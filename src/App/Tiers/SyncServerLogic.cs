@@ -4,8 +4,7 @@ using System.Linq;
 using System.Text;
 using App.Text;
 using Net2SrvBase;
-using a;
-using B;
+using Support;
 using log4net;
 
 namespace App.Tiers
@@ -90,7 +89,7 @@ namespace App.Tiers
             {
                 // Suppression brackets the pass so each repeated error is notified only once, not
                 // on every interval.
-                m_suppressions.A();
+                m_suppressions.BeginPass();
 
                 // The reader is created once and reloaded on each pass.
                 if (m_reader == null)
@@ -125,7 +124,7 @@ namespace App.Tiers
 
                     if (!accessLevels.Keys.Contains(record.GetAccessLevel()))
                     {
-                        if (!m_suppressions.A(record.GetIdentifier(), StringPool.GetString48()))
+                        if (!m_suppressions.WasReported(record.GetIdentifier(), StringPool.GetString48()))
                         {
                             StringBuilder message = new StringBuilder();
                             message.Append(string.Format(StringPool.GetString49(), record.GetAccessLevel()));
@@ -139,7 +138,7 @@ namespace App.Tiers
 
                     if (!users.Keys.Contains(record.GetIdentifier()))
                     {
-                        if (!m_suppressions.A(record.GetIdentifier(), StringPool.GetString52()))
+                        if (!m_suppressions.WasReported(record.GetIdentifier(), StringPool.GetString52()))
                         {
                             string unknownUser = string.Format(StringPool.GetString53(), record.FormatAttributes());
                             logger.Error(unknownUser);
@@ -180,7 +179,7 @@ namespace App.Tiers
                         }
                         catch (SyncDataException ex)
                         {
-                            if (!m_suppressions.A(record.GetIdentifier(), StringPool.GetString57()))
+                            if (!m_suppressions.WasReported(record.GetIdentifier(), StringPool.GetString57()))
                             {
                                 string error = string.Format(StringPool.GetString58(), record.FormatAttributes(), record.GetAccessLevel(), ex.Message);
 
@@ -229,7 +228,7 @@ namespace App.Tiers
                         else { logger.Info(change); }
                     }
                     catch(SyncDataException ex) {
-                        if (!m_suppressions.A(key, StringPool.GetString57()))
+                        if (!m_suppressions.WasReported(key, StringPool.GetString57()))
                         {
                             string error = string.Format(StringPool.GetString61(), key, entry.GetOriginalAccessLevel(), ex.Message);
 
@@ -241,18 +240,18 @@ namespace App.Tiers
             }
             catch (Exception ex) {
                 logger.Error(ex.Message);
-                if (!m_suppressions.A(StringPool.GetString62(), StringPool.GetString63())) { Notifier.Send(ex.Message); }
+                if (!m_suppressions.WasReported(StringPool.GetString62(), StringPool.GetString63())) { Notifier.Send(ex.Message); }
             }
             finally
             {
                 if (logger.IsDebugEnabled)
                 {
-                    foreach (string item in m_suppressions.B())
+                    foreach (string item in m_suppressions.GetCleared())
                     {
                         logger.DebugFormat(StringPool.GetString64(), item);
                     }
                 }
-                m_suppressions.a();
+                m_suppressions.EndPass();
                 // Rescheduling from finally keeps the timer running even after a failed pass.
                 ScheduleNext();
             }

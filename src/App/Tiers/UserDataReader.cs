@@ -7,8 +7,7 @@ using System.Text.RegularExpressions;
 using Net2CalSyncServer.DAOs;
 using log4net;
 using Net2Base.Net2Proxy;
-using A;
-using B;
+using Support;
 using App.Text;
 using Resources = Net2CalSyncServer.Resources;
 
@@ -49,7 +48,7 @@ namespace App.Tiers
             query.Append(StringPool.GetString10());
 
             DataSet data = service.b<QueryGetUsers>(query.ToString());
-            if (!DataRowReader.A(data, true)) { throw new SyncDataException(string.Format(Resources.Lang.failedToReadNet2Users, service.m())); }
+            if (!DataRowReader.HasTable(data, true)) { throw new SyncDataException(string.Format(Resources.Lang.failedToReadNet2Users, service.m())); }
 
             Dictionary<string, int> columnIndex = new Dictionary<string, int>();
             int index = 0;
@@ -65,8 +64,8 @@ namespace App.Tiers
             {
                 // The query must return the user ID first and the access level name second; -1 and
                 // empty mark missing values.
-                int userId = DataRowReader.A(row, 0, -1);
-                string accessLevel = DataRowReader.A(row, 1, StringPool.GetString11()).ToLower();
+                int userId = DataRowReader.GetValue(row, 0, -1);
+                string accessLevel = DataRowReader.GetValue(row, 1, StringPool.GetString11()).ToLower();
 
                 if (userId < 0 || accessLevel.Length <= 0) { throw new SyncDataException(Resources.Lang.illegalNet2UserData); }
 
@@ -81,7 +80,7 @@ namespace App.Tiers
                     if (columnIndex.ContainsKey(name))
                     {
                         int position = columnIndex[name];
-                        values[i] = DataRowReader.A(row, position, StringPool.GetString11()).ToLower();
+                        values[i] = DataRowReader.GetValue(row, position, StringPool.GetString11()).ToLower();
                     }
                 }
 
@@ -90,7 +89,7 @@ namespace App.Tiers
                 // whole read fails.
                 if (users.Keys.Contains(user.GetUserKey())) { throw new SyncDataException(string.Format(Resources.Lang.userSelectionNotUnique, user.GetUserKey())); }
 
-                user.SetOriginalAccessLevel(DataRowReader.a(row, fieldIndex));
+                user.SetOriginalAccessLevel(DataRowReader.GetStringOrNull(row, fieldIndex));
 
                 users.Add(user.GetUserKey(), user);
             }
@@ -106,12 +105,12 @@ namespace App.Tiers
             Dictionary<string, int> levels = new Dictionary<string, int>();
 
             DataSet data = service.v();
-            if (!DataRowReader.A(data, true)) { throw new SyncDataException(string.Format(Resources.Lang.failedToReadNet2AccessLevels, service.m())); }
+            if (!DataRowReader.HasTable(data, true)) { throw new SyncDataException(string.Format(Resources.Lang.failedToReadNet2AccessLevels, service.m())); }
 
             foreach (DataRow row in data.Tables[0].Rows)
             {
-                int levelId = DataRowReader.A(row, 0, -1);
-                string levelName = DataRowReader.A(row, 1, StringPool.GetString11()).ToLower();
+                int levelId = DataRowReader.GetValue(row, 0, -1);
+                string levelName = DataRowReader.GetValue(row, 1, StringPool.GetString11()).ToLower();
 
                 if (levelId < 0 || levelName.Length <= 0) { throw new SyncDataException(Resources.Lang.illegalNet2AccessLevel); }
 
