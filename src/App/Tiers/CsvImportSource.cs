@@ -249,17 +249,17 @@ namespace App.Tiers
         /// </summary>
         private char? DetectColumnSeparator(string line)
         {
-            List<char> rs = new List<char>();
-            Regex sa = new Regex(StringPool.GetString137());
+            List<char> separators = new List<char>();
+            Regex headerCharacter = new Regex(StringPool.GetString137());
 
-            foreach (char cx in line)
+            foreach (char c in line)
             {
-                if (sa.IsMatch(cx.ToString())) { continue; }
-                if (rs.Contains(cx)) { continue; }
-                rs.Add(cx);
+                if (headerCharacter.IsMatch(c.ToString())) { continue; }
+                if (separators.Contains(c)) { continue; }
+                separators.Add(c);
             }
 
-            if (rs.Count == 1) { return rs[0]; }
+            if (separators.Count == 1) { return separators[0]; }
 
             return null;
         }

@@ -27,14 +27,14 @@ namespace App.Tiers
         /// </summary>
         public override string ToString()
         {
-            List<string> ss = new List<string>();
-            ss.Add(StringPool.GetString3() + GetUserKey());
-            ss.Add(StringPool.GetString4() + GetUserId());
-            ss.Add(StringPool.GetString5() + GetAccessLevel());
+            List<string> lines = new List<string>();
+            lines.Add(StringPool.GetString3() + GetUserKey());
+            lines.Add(StringPool.GetString4() + GetUserId());
+            lines.Add(StringPool.GetString5() + GetAccessLevel());
 
-            ss.Add(StringPool.GetString6() + GetOriginalAccessLevel());
+            lines.Add(StringPool.GetString6() + GetOriginalAccessLevel());
 
-            return string.Join(StringPool.GetString7(),ss.ToArray());
+            return string.Join(StringPool.GetString7(),lines.ToArray());
         }
 
         private int userId;
